@@ -30,10 +30,10 @@ public static class Program
     /// <summary>Presses the shown button of that name, if it is open: it becomes the selection, then what the scene wires to it runs.</summary>
     public static void Press(string name)
     {
-        var pressed = GameObject.Scene(true).FirstOrDefault(o => o.name == name && o.GetComponent<Button>() != null);
-        if (pressed == null || !pressed.GetComponent<Button>().interactable) return;
-        EventSystem.current.currentSelectedGameObject = pressed;
-        pressed.GetComponent<Button>().onClick();
+        var button = GameObject.Scene(true).Where(o => o.name == name).Select(o => o.GetComponent<Button>()).FirstOrDefault(b => b != null);
+        if (button == null || !button.interactable) return;
+        EventSystem.current.currentSelectedGameObject = button.gameObject;
+        button.onClick();
     }
 
     /// <summary>The scene's name, then a line for each shown object with a Text, a Button or an Animator.</summary>

@@ -25,14 +25,14 @@ public class GameTests
         Program.Press("btn" + level);
     }
 
-    static GameObject[] Otvets()
+    static GameObject[] AnswerButtons()
     {
         return Enumerable.Range(1, 4).Select(i => GameObject.Find("otvet" + i)).ToArray();
     }
 
     static GameObject Showing(string text)
     {
-        return Otvets().First(o => o.GetComponent<Text>().text == text);
+        return AnswerButtons().First(o => o.GetComponent<Text>().text == text);
     }
 
     static string Played(GameObject otvet)
@@ -80,7 +80,7 @@ public class GameTests
         OpenLevel(1);
 
         Assert.Contains("indexText: 1 ВОПРОС\nVopros: Сколько столпов у ислама?", Program.Screen());
-        Assert.Equal(new[] { "Десять", "Пять", "Семь", "Три" }, Otvets().Select(o => o.GetComponent<Text>().text).OrderBy(t => t));
+        Assert.Equal(new[] { "Десять", "Пять", "Семь", "Три" }, AnswerButtons().Select(o => o.GetComponent<Text>().text).OrderBy(t => t));
     }
 
     [Fact]
@@ -92,21 +92,21 @@ public class GameTests
         Program.Press(right.name);
         Assert.Equal((1, 0), (ExistingDBScript.correctValue, ExistingDBScript.incorrectValue));
         Assert.Equal("ok", Played(right));
-        Assert.All(Otvets(), o => Assert.False(o.GetComponent<Button>().interactable));
-        Program.Press(Otvets().First(o => o != right).name);
+        Assert.All(AnswerButtons(), o => Assert.False(o.GetComponent<Button>().interactable));
+        Program.Press(AnswerButtons().First(o => o != right).name);
         Assert.Equal((1, 0), (ExistingDBScript.correctValue, ExistingDBScript.incorrectValue));
 
         Time.Pass(2);
         Assert.Contains("indexText: 2 ВОПРОС", Program.Screen());
-        Assert.All(Otvets(), o => Assert.True(o.GetComponent<Button>().interactable));
+        Assert.All(AnswerButtons(), o => Assert.True(o.GetComponent<Button>().interactable));
 
-        foreach (var otvet in Otvets()) otvet.GetComponent<Animator>().state = null;
+        foreach (var otvet in AnswerButtons()) otvet.GetComponent<Animator>().state = null;
         right = Showing("Коран");
-        var wrong = Otvets().First(o => o != right);
+        var wrong = AnswerButtons().First(o => o != right);
         Program.Press(wrong.name);
         Assert.Equal((1, 1), (ExistingDBScript.correctValue, ExistingDBScript.incorrectValue));
         Assert.Equal(("no", "ok"), (Played(wrong), Played(right)));
-        Assert.All(Otvets(), o => Assert.False(o.GetComponent<Button>().interactable));
+        Assert.All(AnswerButtons(), o => Assert.False(o.GetComponent<Button>().interactable));
         Time.Pass(2);
     }
 
@@ -118,7 +118,7 @@ public class GameTests
 
         Program.Press(Showing("Пять").name);
         Time.Pass(2);
-        Program.Press(Otvets().First(o => o.GetComponent<Text>().text != "Коран").name);
+        Program.Press(AnswerButtons().First(o => o.GetComponent<Text>().text != "Коран").name);
         Time.Pass(2);
 
         Assert.Contains("message: Верных ответов: 1 Неверных: 1", Program.Screen());
