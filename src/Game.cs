@@ -23,8 +23,8 @@ public class Game : MonoBehaviour
     public void btnOtvet() {
         // The pressed button is read as the current selection; its name lets the controller
         // animate that exact button.
-        GameObject obb = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.gameObject;
-        string text = obb.GetComponentInChildren<Text>().text.ToString();
+        GameObject obb = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;
+        string text = obb.GetComponentInChildren<Text>().text;
         ExistingDBScript.Instance.clickOtvet(text, obb.name);
     }
 
@@ -37,7 +37,7 @@ public class Game : MonoBehaviour
     {
         yield return new WaitForSeconds(0);
         obgm.SetActive(true);
-        obgm.gameObject.GetComponentsInChildren<Text>()[0].text = text;
+        obgm.GetComponentsInChildren<Text>()[0].text = text;
     }
 
     public void result(string text) {

@@ -61,8 +61,6 @@ namespace UnityEngine
             SceneManager.roots.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
-
         public void SetActive(bool value) { activeSelf = value; }
 
         /// <summary>Adds a component; a script's Awake runs at once and its Start after the scene is built.</summary>
