@@ -7,13 +7,13 @@ public class DestoroyObject : MonoBehaviour
     public int time;
     void Start()
     {
-        StartCoroutine(SomeCoroutine());
+        StartCoroutine(DestroyAfterTime());
     }
 
     /// <summary>
     /// Waits `time` seconds, then destroys the whole GameObject, not just this component.
     /// </summary>
-    IEnumerator SomeCoroutine()
+    IEnumerator DestroyAfterTime()
     {
         yield return new WaitForSeconds(time);
         Destroy(gameObject);

@@ -162,11 +162,11 @@ public class ExistingDBScript : MonoBehaviour
         GameObject.Find("otvet3").GetComponent<Button>().interactable = false;
         GameObject.Find("otvet4").GetComponent<Button>().interactable = false;
 
-        StartCoroutine(SomeCoroutine());
+        StartCoroutine(ShowNextQuestion());
 
     }
 
-    IEnumerator SomeCoroutine()
+    IEnumerator ShowNextQuestion()
     {
         // The two-second pause lets the animations play before the next question replaces the
         // texts.

@@ -23,9 +23,9 @@ public class Game : MonoBehaviour
     public void btnOtvet() {
         // The pressed button is read as the current selection; its name lets the controller
         // animate that exact button.
-        GameObject obb = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;
-        string text = obb.GetComponentInChildren<Text>().text;
-        ExistingDBScript.Instance.clickOtvet(text, obb.name);
+        GameObject button = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;
+        string text = button.GetComponentInChildren<Text>().text;
+        ExistingDBScript.Instance.clickOtvet(text, button.name);
     }
 
     public void nextLevel()
@@ -33,7 +33,7 @@ public class Game : MonoBehaviour
         ExistingDBScript.Instance.nextLevel();
     }
 
-    IEnumerator SomeCoroutine(string text)
+    IEnumerator ShowResult(string text)
     {
         yield return new WaitForSeconds(0);
         obgm.SetActive(true);
@@ -42,7 +42,7 @@ public class Game : MonoBehaviour
 
     public void result(string text) {
 
-        StartCoroutine(SomeCoroutine(text));
+        StartCoroutine(ShowResult(text));
 
     }
 }
